@@ -16,14 +16,14 @@ public class CampGround : MonoBehaviour {
 	/// so from midnight to 7 nothing new begins.
 	/// </summary>
 	void Update() {
-		if (WorldClock.CurrentTime.hour >= 21) {
+		if (DayNightCycle.currentHourActual >= 21) {
 			if (!startedSettingCamp) {
 				Invoke("ShowTents", 0);
 				startedSettingCamp = true;
 			}
 		}
-		if (WorldClock.CurrentTime.hour >= 8 && startedSettingCamp) {
-			if (WorldClock.CurrentTime.hour < 21) {
+		if (DayNightCycle.currentHourActual >= 8 && startedSettingCamp) {
+			if (DayNightCycle.currentHourActual < 21) {
 				if (!startedHidingTents) {
 					Invoke("HideTents", 0);
 					startedHidingTents = true;

@@ -27,8 +27,8 @@ using System.IO;
 /// </summary>
 class DMON {
 	/// <summary>
-	/// Searched in order, and the first folder holding the file wins. Paths are joined with a
-	/// backslash.
+	/// Searched in order, and the first folder holding the file wins. Paths are joined with the
+	/// platform's separator.
 	/// </summary>
 	public static string[] includePaths = new string[0];
     Dictionary<string, object> vars = new Dictionary<string, object>();
@@ -61,9 +61,9 @@ class DMON {
             int space = val.IndexOf(" ");
             string s = val.Substring(space + 1, val.Length - space - 1);
             foreach (string path in includePaths) {
-                if (File.Exists(path + "\\" + s)) {
+                if (File.Exists(Path.Combine(path, s))) {
                     lastParsedIsStackable = true;
-                    return new DMON().Parse(File.ReadAllText(path + "\\" + s));
+                    return new DMON().Parse(File.ReadAllText(Path.Combine(path, s)));
                 }
             }
             throw new Exception("Could not find include file " + s + ". Are your include paths correct?");
@@ -170,7 +170,6 @@ class DMON {
         int unknownKeys = 0;
         foreach (string line in ReadStringLines(parseMe)) {
             string[] splt = line.TrimStart().Split(' ');
-            if (splt.Length < 2) continue;
             if (splt[0] == "") continue;
 
             // Skip comments

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 // Added for JSON save
@@ -90,6 +91,17 @@ public class SaveManager : MonoBehaviour {
 		tileDat = new TileData ();
 
 		tileScript = GameObject.FindGameObjectWithTag ("TileManager").GetComponent<GridTiles> ();
+
+	}
+
+
+	/// <summary>
+	/// Loads the save once every object of the scene has started: one frame after this Start.
+	/// </summary>
+	IEnumerator Start(){
+
+		yield return null;
+		LoadGameData ();
 
 	}
 

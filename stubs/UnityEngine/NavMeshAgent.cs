@@ -1,0 +1,79 @@
+// Stand-in for the Unity engine: not Unity's code. There is no navigation mesh: an agent walks a
+// straight line to its destination, moved once a frame by the engine loop.
+namespace UnityEngine.AI
+{
+    public class NavMeshAgent : Behaviour
+    {
+        Vector3 target;
+        Vector3 currentVelocity;
+        bool pathSet;
+
+        public float speed = 3.5f;
+        public float stoppingDistance;
+        public bool autoBraking = true;
+        public bool isStopped;
+
+        public Vector3 destination
+        {
+            get { return target; }
+            set { SetDestination(value); }
+        }
+
+        public bool hasPath
+        {
+            get { return pathSet; }
+        }
+
+        public bool pathPending
+        {
+            get { return false; }
+        }
+
+        /// <summary>Zero when stopped or arrived.</summary>
+        public Vector3 velocity
+        {
+            get { return pathSet && !isStopped ? currentVelocity : Vector3.zero; }
+        }
+
+        public float remainingDistance
+        {
+            get { return pathSet ? Vector3.Distance(transform.position, target) : 0f; }
+        }
+
+        public bool SetDestination(Vector3 target)
+        {
+            this.target = target;
+            pathSet = true;
+            return true;
+        }
+
+        public void ResetPath()
+        {
+            pathSet = false;
+            currentVelocity = Vector3.zero;
+        }
+
+        internal void Move(float deltaTime)
+        {
+            if (!pathSet || isStopped || deltaTime <= 0f)
+            {
+                return;
+            }
+            Vector3 toTarget = target - transform.position;
+            float distance = toTarget.magnitude;
+            float step = speed * deltaTime;
+            if (distance - step <= stoppingDistance || distance < 1e-4f)
+            {
+                if (distance > stoppingDistance)
+                {
+                    transform.position = Vector3.MoveTowards(transform.position, target, distance - stoppingDistance);
+                }
+                pathSet = false;
+                currentVelocity = Vector3.zero;
+                return;
+            }
+            currentVelocity = toTarget / distance * speed;
+            transform.position = transform.position + currentVelocity * deltaTime;
+        }
+    }
+}

@@ -1,0 +1,139 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Player;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Festival.Tests
+{
+    /// <summary>
+    /// One run of the program: the engine stand-in and the game's static state as at a fresh start,
+    /// saves in their own folder, and the scenes the player registers. A second Game on the same
+    /// folder is the program started again.
+    /// </summary>
+    public sealed class Game : IDisposable
+    {
+        public readonly string DataPath;
+        readonly bool ownsFolder;
+
+        public Game(string dataPath = null, int seed = 1)
+        {
+            ResetStatics();
+            EngineLoop.Reset();
+            ownsFolder = dataPath == null;
+            DataPath = dataPath ?? Directory.CreateTempSubdirectory("festival").FullName;
+            EngineLoop.DataPath = DataPath;
+            UnityEngine.Random.InitState(seed);
+            Scenes.Register();
+        }
+
+        /// <summary>
+        /// Loads the scene and runs two frames: every Start, then the save's load.
+        /// </summary>
+        public Game Load(string scene = "Town")
+        {
+            EngineLoop.LoadScene(scene);
+            EngineLoop.Step();
+            EngineLoop.Step();
+            return this;
+        }
+
+        public void Run(float seconds)
+        {
+            EngineLoop.Run(seconds);
+        }
+
+        public static T Find<T>() where T : UnityEngine.Object
+        {
+            return UnityEngine.Object.FindObjectOfType<T>();
+        }
+
+        public static FestivalManager Fest
+        {
+            get { return FestivalManager.mThisManager; }
+        }
+
+        public static string SavePath(string name)
+        {
+            return Path.Combine(Application.persistentDataPath, name);
+        }
+
+        /// <summary>
+        /// Buys prop type N and places it where it spawned.
+        /// </summary>
+        public static GameObject BuyAndPlace(int propType)
+        {
+            Fest.SetVendor(propType);
+            GameObject prop = Fest.mObjToRotate.gameObject;
+            Fest.DoneSettingVendor();
+            return prop;
+        }
+
+        public void AssertNoErrors()
+        {
+            Assert.Empty(EngineLoop.Errors);
+        }
+
+        /// <summary>
+        /// Every static field of the game and the camera package as the program first saw it:
+        /// values as they were, arrays copied, lists and other objects made anew.
+        /// </summary>
+        static readonly List<KeyValuePair<FieldInfo, Func<object>>> startValues = CaptureStatics();
+
+        static List<KeyValuePair<FieldInfo, Func<object>>> CaptureStatics()
+        {
+            List<KeyValuePair<FieldInfo, Func<object>>> values = new List<KeyValuePair<FieldInfo, Func<object>>>();
+            Type[] types = typeof(FestivalManager).Assembly.GetTypes().Concat(new[] { typeof(BE.MobileRTSCam) }).ToArray();
+            foreach (Type type in types.Where(t => !t.ContainsGenericParameters))
+            {
+                foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                {
+                    if (field.IsLiteral || field.IsInitOnly)
+                    {
+                        continue;
+                    }
+                    object value = field.GetValue(null);
+                    Func<object> make;
+                    if (value == null || value is string || value.GetType().IsValueType)
+                    {
+                        make = () => value;
+                    }
+                    else if (value is Array array)
+                    {
+                        Array copy = (Array)array.Clone();
+                        make = () => copy.Clone();
+                    }
+                    else
+                    {
+                        Type made = value.GetType();
+                        make = () => Activator.CreateInstance(made);
+                    }
+                    values.Add(new KeyValuePair<FieldInfo, Func<object>>(field, make));
+                }
+            }
+            return values;
+        }
+
+        static void ResetStatics()
+        {
+            foreach (KeyValuePair<FieldInfo, Func<object>> start in startValues)
+            {
+                start.Key.SetValue(null, start.Value());
+            }
+        }
+
+        public void Dispose()
+        {
+            EngineLoop.Reset();
+            if (ownsFolder)
+            {
+                Directory.Delete(DataPath, true);
+            }
+        }
+    }
+}

@@ -522,6 +522,9 @@ namespace Player
                 festMan.mDoneSettingVendButton = MakeButton("DoneVendorButton", moveButtons.transform, festMan.DoneSettingVendor).gameObject;
                 festMan.mDoneSettingStageButton = MakeButton("DoneStageButton", moveButtons.transform, festMan.DoneSettingStage).gameObject;
                 festMan.RotateBtn = MakeButton("RotateButton", moveButtons.transform, festMan.RotateStage);
+                Label(festMan.RotateBtn).text = "Rotate";
+                Label(festMan.mDoneSettingVendButton.GetComponent<Button>()).text = "Done placing";
+                Label(festMan.mDoneSettingStageButton.GetComponent<Button>()).text = "Done placing the stage";
                 moveButtons.SetActive(false);
                 tileMan.rotateBtn = festMan.RotateBtn;
                 tileMan.editMoveBtn = MakeButton("MoveButton", ui.transform, tileMan.EditObjectPlacement);
@@ -573,7 +576,7 @@ namespace Player
                 for (int type = 0; type < PropNames.Length; type++)
                 {
                     int t = type;
-                    MakeButton("Buy" + PropNames[type], window, () => festMan.SetVendor(t));
+                    Label(MakeButton("Buy" + PropNames[type], window, () => festMan.SetVendor(t))).text = PropNames[type] + " $" + PropCosts[type];
                 }
                 MakeButton("MiscTab", window, null);
                 MakeButton("ConcessionsTab", window, null);
@@ -1133,6 +1136,7 @@ namespace Player
             {
                 GameObject popup = Child(name, ui.transform, Vector3.zero);
                 MakeText("Message", popup.transform, message);
+                MakeButton("Close" + name, popup.transform, () => popup.SetActive(false));
                 popup.SetActive(false);
                 return popup;
             }

@@ -19,7 +19,7 @@ namespace Festival.Tests
     public sealed class Game : IDisposable
     {
         public readonly string DataPath;
-        readonly bool ownsFolder;
+        bool ownsFolder;
 
         public Game(string dataPath = null, int seed = 1)
         {
@@ -30,6 +30,24 @@ namespace Festival.Tests
             EngineLoop.DataPath = DataPath;
             UnityEngine.Random.InitState(seed);
             Scenes.Register();
+        }
+
+        /// <summary>
+        /// Town for a player who has done the tutorial: a first run that finishes it, then the
+        /// program started again.
+        /// </summary>
+        public static Game TutorialDone()
+        {
+            string folder = Directory.CreateTempSubdirectory("festival").FullName;
+            using (Game first = new Game(folder))
+            {
+                first.Load();
+                SaveManager.didTutorial = true;
+                SaveManager.SaveDataToDisk();
+            }
+            Game game = new Game(folder);
+            game.ownsFolder = true;
+            return game.Load();
         }
 
         /// <summary>

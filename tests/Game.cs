@@ -92,6 +92,32 @@ namespace Festival.Tests
             return prop;
         }
 
+        /// <summary>
+        /// The Pendulum stage placed on tile (11, 12) with each act booked, first hired, into its
+        /// slot (0 is 12:00), as the timeline's buttons do it.
+        /// </summary>
+        public static StageInformation StageWithActs(params int[] actForSlot)
+        {
+            FestivalManager fest = Fest;
+            Find<UpgradesManager>().BuyAStage(2);
+            Program.Drag(115, 105, 115, 125);
+            fest.DoneSettingStage();
+            TimelineCoordinator timeline = fest.timeCoord;
+            for (int slot = 0; slot < actForSlot.Length; slot++)
+            {
+                int act = actForSlot[slot];
+                if (!timeline.talentBought[act])
+                {
+                    timeline.SelectATalent(act);
+                    timeline.HireATalent();
+                }
+                timeline.SelectTilelineTile(timeline.stage3Images[slot].GetComponent<CurrentEventTime>());
+                Program.Press("Pick" + act);
+                Program.Press("SetTalentButton");
+            }
+            return fest.stageInfo_Pendulum;
+        }
+
         public void AssertNoErrors()
         {
             Assert.Empty(EngineLoop.Errors);

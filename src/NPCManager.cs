@@ -21,16 +21,17 @@ public class NPCManager : MonoBehaviour
 
     public static void SpawnPolice(int amt)
     {
-		// A positive amount regenerates and rebuilds the list from every tagged object in the
-		// scene; zero or less destroys the oldest entry and throws if the list is empty.
+		// A positive amount spawns that many and rebuilds the list from every tagged object in the
+		// scene; zero or less destroys the oldest entry, if there is one.
 		if (amt > 0) {
+			npcMan.policeGen.totalToSpawn = amt;
 			npcMan.policeGen.ManualGeneration ();
 			currentPoliceNPC.Clear ();
 			GameObject[] findpolice = GameObject.FindGameObjectsWithTag ("NPC_Police");
 			foreach (GameObject npc in findpolice) {
 				currentPoliceNPC.Add (npc);
 			}
-		} else {
+		} else if (currentPoliceNPC.Count > 0) {
 			Destroy (currentPoliceNPC [0]);
 			currentPoliceNPC.RemoveAt (0);
 		}
@@ -39,13 +40,14 @@ public class NPCManager : MonoBehaviour
 	public static void SpawnMaintainence(int amt)
     {
 		if (amt > 0) {
+			npcMan.maintGen.totalToSpawn = amt;
 			npcMan.maintGen.ManualGeneration ();
 			currentMaintNPC.Clear ();
 			GameObject[] findmaint = GameObject.FindGameObjectsWithTag ("NPC_Maintainence");
 			foreach (GameObject npc in findmaint) {
 				currentMaintNPC.Add (npc);
 			}
-		} else {
+		} else if (currentMaintNPC.Count > 0) {
 			Destroy (currentMaintNPC [0]);
 			currentMaintNPC.RemoveAt (0);
 		}

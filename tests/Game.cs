@@ -38,16 +38,21 @@ namespace Festival.Tests
         /// </summary>
         public static Game TutorialDone()
         {
-            string folder = Directory.CreateTempSubdirectory("festival").FullName;
-            using (Game first = new Game(folder))
-            {
-                first.Load();
-                SaveManager.didTutorial = true;
-                SaveManager.SaveDataToDisk();
-            }
-            Game game = new Game(folder);
-            game.ownsFolder = true;
-            return game.Load();
+            Game first = new Game().Load();
+            SaveManager.didTutorial = true;
+            SaveManager.SaveDataToDisk();
+            return first.Restart();
+        }
+
+        /// <summary>
+        /// The program started again on the same saves; the new Game owns their folder.
+        /// </summary>
+        public Game Restart()
+        {
+            Game next = new Game(DataPath);
+            next.ownsFolder = ownsFolder;
+            ownsFolder = false;
+            return next.Load();
         }
 
         /// <summary>

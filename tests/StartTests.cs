@@ -28,11 +28,8 @@ namespace Festival.Tests
         [Fact]
         public void NewGameWritesDefaultsAndASavedGameComesBack()
         {
-            string folder;
-            using (Game first = new Game(Directory.CreateTempSubdirectory("festival").FullName))
+            using (Game first = new Game().Load())
             {
-                folder = first.DataPath;
-                first.Load();
                 Assert.Equal(95000, PlayerManager.mCurrentCash);
                 Assert.Equal(1, FestivalManager.currentFestivalDay);
                 Assert.All(Game.Fest.foodMan.currentFoodsBought, stock => Assert.Equal(50, stock));
@@ -44,30 +41,27 @@ namespace Festival.Tests
                 Assert.True(File.Exists(Game.SavePath("SELLAVIAGame_PlayerSave.Save")));
                 Assert.True(File.Exists(Game.SavePath("SELLAVIAGame_TileSave.json")));
 
-                GameObject potty = Game.BuyAndPlace(0);
+                Game.BuyAndPlace(0);
                 FestivalManager.AddDayToFestival();
                 Assert.Equal(2, FestivalManager.currentFestivalDay);
                 first.AssertNoErrors();
-            }
 
-            string save = Path.Combine(folder, "SELLAVIAGame_PlayerSave.Save");
-            JObject data = JObject.Parse(File.ReadAllText(save));
-            data["didTutorial"] = true;
-            File.WriteAllText(save, data.ToString());
+                string save = Game.SavePath("SELLAVIAGame_PlayerSave.Save");
+                JObject data = JObject.Parse(File.ReadAllText(save));
+                data["didTutorial"] = true;
+                File.WriteAllText(save, data.ToString());
 
-            using (Game second = new Game(folder))
-            {
-                second.Load();
-                Assert.Equal(95000 - 500, PlayerManager.mCurrentCash);
-                Assert.Equal(2, FestivalManager.currentFestivalDay);
-                Assert.False(Game.Fest.tutObj.activeSelf);
-                PortableToilet potty = Game.Find<PortableToilet>();
-                Assert.NotNull(potty);
-                Assert.Equal(Game.Fest.vendSpawn.position, potty.transform.parent.position);
-                Assert.Single(Game.Find<GridTiles>().tiles, t => t.tileUsed);
-                second.AssertNoErrors();
+                using (Game second = first.Restart())
+                {
+                    Assert.Equal(95000 - 500, PlayerManager.mCurrentCash);
+                    Assert.Equal(2, FestivalManager.currentFestivalDay);
+                    Assert.False(Game.Fest.tutObj.activeSelf);
+                    PortableToilet potty = Game.Find<PortableToilet>();
+                    Assert.Equal(Game.Fest.vendSpawn.position, potty.transform.parent.position);
+                    Assert.Single(Game.Find<GridTiles>().tiles, t => t.tileUsed);
+                    second.AssertNoErrors();
+                }
             }
-            Directory.Delete(folder, true);
         }
 
         [Fact]

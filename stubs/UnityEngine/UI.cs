@@ -59,7 +59,14 @@ namespace UnityEngine.UI
 
     public class Text : Graphic
     {
-        public string text = string.Empty;
+        string shown = string.Empty;
+
+        /// <summary>Null is kept as an empty string, as Unity does.</summary>
+        public string text
+        {
+            get { return shown; }
+            set { shown = value ?? string.Empty; }
+        }
     }
 
     public class Image : Graphic

@@ -72,17 +72,21 @@ public class CharacterEmotion : MonoBehaviour
     }
 
     /// <summary>
-    /// Needs rise every frame; they are acted on once every checkEvery seconds.
+    /// Needs rise every frame while checkingStatistics; they are acted on once every checkEvery
+    /// seconds. An attendee with no happiness left leaves, from a queue once it reaches the exit.
     /// </summary>
     void Update()
     {
-        if (!checkingStatistics || leaving)
+        if (leaving)
         {
             return;
         }
-        hungerLevel += Time.deltaTime * hungerRate;
-        bladderLevel += Time.deltaTime * bladderRate;
-        happinessLevel = Mathf.Clamp01(happinessLevel - Time.deltaTime * boredomRate);
+        if (checkingStatistics)
+        {
+            hungerLevel += Time.deltaTime * hungerRate;
+            bladderLevel += Time.deltaTime * bladderRate;
+            happinessLevel = Mathf.Clamp01(happinessLevel - Time.deltaTime * boredomRate);
+        }
 
         sinceCheck += Time.deltaTime;
         if (sinceCheck < checkEvery)
@@ -102,7 +106,7 @@ public class CharacterEmotion : MonoBehaviour
                 LeaveFestival();
             }
         }
-        else if (hungerLevel >= needThreshold)
+        else if (checkingStatistics && hungerLevel >= needThreshold)
         {
             checkingStatistics = false;
             if (cashAmount < cashForFood)
@@ -116,7 +120,7 @@ public class CharacterEmotion : MonoBehaviour
                 motor.GoToFood();
             }
         }
-        else if (bladderLevel >= needThreshold)
+        else if (checkingStatistics && bladderLevel >= needThreshold)
         {
             checkingStatistics = false;
             curActionText = "Going to the toilet";

@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine: not Unity's code. There is no navigation mesh: an agent walks a
-// straight line to its destination, moved once a frame by the engine loop.
+// Stand-in for the Unity engine: not Unity's code. There is no navigation mesh: the ground is flat
+// and an agent walks a straight line on it to its destination, moved once a frame by the engine loop.
 namespace UnityEngine.AI
 {
     public class NavMeshAgent : Behaviour
@@ -40,9 +40,12 @@ namespace UnityEngine.AI
             get { return pathSet ? Vector3.Distance(transform.position, target) : 0f; }
         }
 
+        /// <summary>
+        /// The destination is taken on the ground the agent walks, at its own height.
+        /// </summary>
         public bool SetDestination(Vector3 target)
         {
-            this.target = target;
+            this.target = new Vector3(target.x, transform.position.y, target.z);
             pathSet = true;
             return true;
         }

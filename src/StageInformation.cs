@@ -394,6 +394,13 @@ public class StageInformation : MonoBehaviour
         {
             StopBandPlay();
         }
+
+        // A band carried over into this hour was compared with this hour's slot only; compare this
+        // slot with the next so the next hour knows whether the music goes on.
+        if (isNextBandSame)
+        {
+            CompareCurrentEvent();
+        }
     }
 
 

@@ -304,8 +304,8 @@ namespace Player
 
                 DumpsterFill dumpster = props[16].AddComponent<DumpsterFill>();
                 Selector(props[16], "Dumpster");
-                dumpster.trash0 = Child("Trash60", props[16].transform, new Vector3(0f, 6f, 0f));
-                dumpster.trash1 = Child("Trash80", props[16].transform, new Vector3(0f, 7f, 0f));
+                dumpster.trash0 = Seen("Trash60", props[16].transform, new Vector3(0f, 6f, 0f), "Trash at 60%");
+                dumpster.trash1 = Seen("Trash80", props[16].transform, new Vector3(0f, 7f, 0f), "Trash at 80%");
                 dumpster.trash0.SetActive(false);
                 dumpster.trash1.SetActive(false);
                 dumpster.targetPositionTrash = Point("TruckStop", props[16].transform, new Vector3(0f, 0f, -8f));
@@ -317,7 +317,7 @@ namespace Player
                 camp.tentsToAppear = new GameObject[4];
                 for (int k = 0; k < 4; k++)
                 {
-                    camp.tentsToAppear[k] = Child("Tent" + k, props[21].transform, new Vector3(-3f + 2f * k, 0f, 2f));
+                    camp.tentsToAppear[k] = Seen("Tent" + k, props[21].transform, new Vector3(-3f + 2f * k, 0f, 2f), "Tent");
                     camp.tentsToAppear[k].SetActive(false);
                 }
 
@@ -439,7 +439,7 @@ namespace Player
                 stage.mFireworks = new GameObject[2];
                 for (int k = 0; k < 2; k++)
                 {
-                    stage.mFireworks[k] = Child("Fireworks" + k, root.transform, new Vector3(-3f + 6f * k, 14f, 0f));
+                    stage.mFireworks[k] = Seen("Fireworks" + k, root.transform, new Vector3(-3f + 6f * k, 14f, 0f), "Fireworks!");
                     stage.mFireworks[k].SetActive(false);
                 }
 
@@ -837,10 +837,11 @@ namespace Player
                 clock.clockText = MakeText("Clock", ui.transform, string.Empty);
 
                 WeatherManager weather = new GameObject("WeatherManager").AddComponent<WeatherManager>();
+                weather.rainObj = Seen("Rain", weather.transform, Vector3.zero, "Raining").AddComponent<ParticleSystem>();
                 weather.mudOverlayObjects = new GameObject[4];
                 for (int k = 0; k < 4; k++)
                 {
-                    weather.mudOverlayObjects[k] = Child("Mud" + k, null, TileCentre(4 + 5 * k, 5));
+                    weather.mudOverlayObjects[k] = Seen("Mud" + k, null, TileCentre(4 + 5 * k, 5), "Mud");
                     weather.mudOverlayObjects[k].SetActive(false);
                 }
 
@@ -942,6 +943,7 @@ namespace Player
 
                 FireworksHelper fireworks = new GameObject("FireworksHelper").AddComponent<FireworksHelper>();
                 fireworks.fwPopup = Child("FireworksPopup", ui.transform, Vector3.zero);
+                MakeText("Message", fireworks.fwPopup.transform, "Set off this stage's fireworks?");
                 fireworks.yesFW = MakeButton("FireworksYes", fireworks.fwPopup.transform, null);
                 fireworks.yesFW.onClick.AddPersistentListener(() => fireworks.fwPopup.SetActive(false));
                 MakeButton("FireworksNo", fireworks.fwPopup.transform, () => fireworks.fwPopup.SetActive(false));
@@ -1071,6 +1073,16 @@ namespace Player
                 {
                     go.transform.position = position;
                 }
+                return go;
+            }
+
+            /// <summary>
+            /// Art the console cannot draw: a text saying what would be seen while it shows.
+            /// </summary>
+            static GameObject Seen(string name, Transform parent, Vector3 position, string looks)
+            {
+                GameObject go = Child(name, parent, position);
+                go.AddComponent<Text>().text = looks;
                 return go;
             }
 

@@ -26,6 +26,8 @@ public class GarbageTruck : MonoBehaviour
         if (!doingTrashTakeout)
         {
             curPt = 0;
+            // The last run stopped the truck at the start.
+            agent.isStopped = false;
             trashTarget = target;
             targetPos = targetPositionM;
             actionTypes = ActionType.entering;
@@ -73,9 +75,9 @@ public class GarbageTruck : MonoBehaviour
                 }
                 else
                 {
-                    // Requires exitPositions to hold at least Length+1 entries for the last step.
-                    // The stop branch runs only when the count equals 7.
-                    if (curPt < exitPositions.Length)
+                    // Steps up to the last exit point; the stop branch runs only when the count
+                    // equals 7, so the route has eight exit points.
+                    if (curPt < exitPositions.Length - 1)
                     {
                         curPt++;
                         agent.SetDestination(exitPositions[curPt].position);

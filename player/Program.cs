@@ -38,9 +38,9 @@ namespace Player
                     continue;
                 }
                 Console.WriteLine("> " + line);
-                string before = EngineLoop.CurrentScene;
+                int loads = EngineLoop.LoadCount;
                 bool goOn = Run(line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries));
-                if (EngineLoop.CurrentScene != before)
+                if (EngineLoop.LoadCount != loads)
                 {
                     Console.WriteLine("Scene " + EngineLoop.CurrentScene + " loaded.");
                 }

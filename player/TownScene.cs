@@ -608,7 +608,7 @@ namespace Player
                     Button tab = MakeButton(tabs[k] + "Tab", manage.transform, () => manageMenu.UpdateTabSelected(n));
                     manageMenu.btnImages[k] = tab.GetComponent<Image>();
                     manageMenu.tabTexts[k] = Label(tab);
-                    manageMenu.tabItems[k] = Child(tabs[k] + "Panel", manage.transform, Vector3.zero);
+                    manageMenu.tabItems[k] = Seen(tabs[k] + "Panel", manage.transform, Vector3.zero, tabs[k] + " panel");
                 }
                 MakeButton("CloseManageMenu", manage.transform, () => manage.SetActive(false));
                 manage.SetActive(false);
@@ -877,7 +877,9 @@ namespace Player
                     bands.mExcite[k] = 60 + 4 * k;
                 }
 
-                new GameObject("UIManager").AddComponent<UIManager>();
+                UIManager uiManager = new GameObject("UIManager").AddComponent<UIManager>();
+                uiManager.SettingsObject = Popup("Settings", "Settings");
+                uiManager.miscPopup = Popup("MiscPopup", "Misc");
                 new GameObject("ExitScript").AddComponent<ExitScript>();
                 new GameObject("RestartScene").AddComponent<RestartScene>();
                 new GameObject("MovingObjects").AddComponent<MovingObjects>();

@@ -49,6 +49,9 @@ namespace UnityEngine
 
         public static string CurrentScene { get; private set; } = string.Empty;
 
+        /// <summary>How many scene loads there have been, reloads of the same scene too.</summary>
+        public static int LoadCount { get; private set; }
+
         /// <summary>Every Debug.Log and print line; the flag marks an error (an exception in a script).</summary>
         public static event Action<string, bool> Logged;
 
@@ -137,7 +140,8 @@ namespace UnityEngine
             Input.mousePosition = Vector3.zero;
         }
 
-        /// <summary>Loads a scene now: everything but the survivors goes, then the builder runs.</summary>
+        /// <summary>Loads a scene now: everything but the survivors and the prefab assets goes,
+        /// then the builder runs.</summary>
         public static void LoadScene(string name)
         {
             Action build;
@@ -148,7 +152,7 @@ namespace UnityEngine
             }
             foreach (GameObject go in objects.ToList())
             {
-                if (!go.destroyed && go.transform.parent == null && !go.dontDestroyOnLoad)
+                if (!go.destroyed && go.transform.parent == null && !go.dontDestroyOnLoad && !go.prefabAsset)
                 {
                     DestroyNow(go);
                 }
@@ -157,6 +161,7 @@ namespace UnityEngine
             touching.Clear();
             Compact();
             CurrentScene = name;
+            LoadCount++;
             int firstObject = objects.Count;
             int firstComponent = components.Count;
             loading = true;

@@ -11,14 +11,15 @@ namespace BE
     public class MobileRTSCam : MonoBehaviour
     {
         public static bool cameraCanMove = true;
-        static bool canRotate = true;
 
         public Vector3 targetOffsetFollow;
         public Transform curObj;
 
+        /// <summary>
+        /// Switches the touch rotation; this stand-in camera never rotates.
+        /// </summary>
         public static void TurnRotateFunctions(bool value)
         {
-            canRotate = value;
         }
 
         public void SetTargetPosition()

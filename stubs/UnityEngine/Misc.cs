@@ -28,8 +28,7 @@ namespace UnityEngine
     public enum KeyCode
     {
         None = 0,
-        Escape = 27,
-        Space = 32
+        Escape = 27
     }
 
     public enum TouchPhase
@@ -217,11 +216,8 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        readonly Dictionary<string, float> floats = new Dictionary<string, float>();
-
         public void SetFloat(string parameterName, float value)
         {
-            floats[parameterName] = value;
         }
     }
 

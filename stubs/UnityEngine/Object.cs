@@ -132,10 +132,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name)
         {
             this.name = name;
@@ -201,11 +197,6 @@ namespace UnityEngine
         public T AddComponent<T>() where T : Component
         {
             return (T)EngineLoop.AddComponent(this, typeof(T));
-        }
-
-        public bool CompareTag(string other)
-        {
-            return tag == other;
         }
 
         public static GameObject Find(string name)

@@ -29,7 +29,6 @@ namespace UnityEngine
     {
         public Collider collider { get; internal set; }
         public Vector3 point { get; internal set; }
-        public float distance { get; internal set; }
 
         public Transform transform
         {
@@ -107,7 +106,6 @@ namespace UnityEngine
                     best = t;
                     found = true;
                     hitInfo.collider = c;
-                    hitInfo.distance = t;
                     hitInfo.point = ray.GetPoint(t);
                 }
             }

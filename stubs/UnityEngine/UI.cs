@@ -114,12 +114,10 @@ namespace UnityEngine.UI
 
     public class Toggle : Selectable
     {
-        public bool isOn;
     }
 
     public class InputField : Selectable
     {
-        public string text = string.Empty;
     }
 
     public class VerticalLayoutGroup : Behaviour

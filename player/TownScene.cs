@@ -121,7 +121,7 @@ namespace Player
                 manager.AddComponent<PlayerManager>();
 
                 SaveManager saveMan = new GameObject("SaveManager").AddComponent<SaveManager>();
-                GridTiles grid = MakeGrounds();
+                MakeGrounds();
                 MakeStreet();
 
                 GameObject[] props = MakeProps();
@@ -156,7 +156,7 @@ namespace Player
                 return cam;
             }
 
-            GridTiles MakeGrounds()
+            void MakeGrounds()
             {
                 GameObject tileRoot = new GameObject("TileManager");
                 tileRoot.tag = "TileManager";
@@ -212,7 +212,6 @@ namespace Player
                 {
                     Point("Gate1", null, new Vector3(60f, 0f, -5f)), Point("Gate2", null, new Vector3(180f, 0f, -5f))
                 };
-                return grid;
             }
 
             /// <summary>

@@ -204,9 +204,7 @@ namespace Festival.Tests
             {
                 FestivalManager fest = Game.Fest;
                 Game.BuyAndPlace(1);
-                fest.SetVendor(1);
-                Program.Drag(105, 85, 125, 85);
-                fest.DoneSettingVendor();
+                Game.BuyAndPlace(1, 125, 85);
 
                 Program.Click(125, 85);
                 fest.tileManager.SellItem();

@@ -77,8 +77,8 @@ namespace Festival.Tests
             {
                 Game.StageWithActs(0);
                 Game.BuyAndPlace(1);
-                GameObject toilet = PlaceAt(0, 65, 85);
-                PlaceAt(17, 85, 45);
+                GameObject toilet = Game.BuyAndPlace(0, 65, 85);
+                Game.BuyAndPlace(17, 85, 45);
                 Game.Find<MarketingManager>().ChangeSocial(10000);
                 int cash = PlayerManager.mCurrentCash;
                 Game.Fest.StartFestival();
@@ -121,15 +121,6 @@ namespace Festival.Tests
             RaycastHit hit;
             Ray ray = Camera.main.ScreenPointToRay(new Vector3(person.transform.position.x, person.transform.position.z, 0f));
             return Physics.Raycast(ray, out hit, Mathf.Infinity) && hit.collider.gameObject == person.gameObject;
-        }
-
-        static GameObject PlaceAt(int propType, float x, float z)
-        {
-            Game.Fest.SetVendor(propType);
-            GameObject prop = Game.Fest.mObjToRotate.gameObject;
-            Program.Drag(105, 85, x, z);
-            Game.Fest.DoneSettingVendor();
-            return prop;
         }
 
         [Fact]

@@ -87,12 +87,24 @@ namespace Festival.Tests
         }
 
         /// <summary>
-        /// Buys prop type N and places it where it spawned.
+        /// Buys prop type N and places it where it spawned, on tile (10, 8) at (105, 85).
         /// </summary>
         public static GameObject BuyAndPlace(int propType)
         {
+            return BuyAndPlace(propType, 105f, 85f);
+        }
+
+        /// <summary>
+        /// Buys prop type N, drags it from where it spawned to x, z and places it there.
+        /// </summary>
+        public static GameObject BuyAndPlace(int propType, float x, float z)
+        {
             Fest.SetVendor(propType);
             GameObject prop = Fest.mObjToRotate.gameObject;
+            if (x != 105f || z != 85f)
+            {
+                Program.Drag(105, 85, x, z);
+            }
             Fest.DoneSettingVendor();
             return prop;
         }

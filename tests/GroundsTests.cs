@@ -117,10 +117,7 @@ namespace Festival.Tests
             using (Game game = Game.TutorialDone())
             {
                 DumpsterFill first = Game.BuyAndPlace(16).GetComponent<DumpsterFill>();
-                Game.Fest.SetVendor(16);
-                DumpsterFill second = Game.Fest.mObjToRotate.GetComponent<DumpsterFill>();
-                Program.Drag(105, 85, 145, 85);
-                Game.Fest.DoneSettingVendor();
+                DumpsterFill second = Game.BuyAndPlace(16, 145, 85).GetComponent<DumpsterFill>();
                 EngineLoop.Step();
                 FestivalManager.totalCrowd = 500;
                 first.curAmt = 0.99f;

@@ -131,9 +131,7 @@ namespace Festival.Tests
                 game.Run(0.1f);
                 Assert.Equal("# Used: 0", Game.Fest.tilePortoInfoScript.amtUsedText.text);
                 Game.Fest.ClosePortoProp();
-                Game.Fest.SetVendor(17);
-                Program.Drag(105, 85, 125, 85);
-                Game.Fest.DoneSettingVendor();
+                Game.BuyAndPlace(17, 125, 85);
                 Program.Click(125, 85);
                 game.Run(0.1f);
                 Assert.Equal("# Used: 0", Game.Fest.tileATMInfoScript.amtUsedText.text);

@@ -63,6 +63,7 @@ public class ResearchManager : MonoBehaviour {
 
 
 	void UpdateTokenText(){
+		tokenAmountText.text = currentTokens.ToString();
 	}
 
 	void UpdateFillAmounts(){

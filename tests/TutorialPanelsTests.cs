@@ -97,9 +97,12 @@ namespace Festival.Tests
                 Press("Band2");
                 Assert.Equal("Cost: 3000", Game.Find<BandManager>().mCostText.text);
                 ResearchManager research = Game.Find<ResearchManager>();
+                Assert.Equal("10", research.tokenAmountText.text);
                 research.GiveToken(1);
+                Assert.Equal("9", research.tokenAmountText.text);
                 research.AwardAToken();
                 Assert.Equal(10, research.currentTokens);
+                Assert.Equal("10", research.tokenAmountText.text);
                 Assert.True(research.images[1].fillAmount >= 0.1f);
 
                 Press("ManageMenuButton", "TicketsTab");

@@ -14,7 +14,7 @@ namespace Player
     public static class Program
     {
         const string Help =
-            "commands: wait SECONDS | click X Z | drag X1 Z1 X2 Z2 | key NAME | press NAME | call TYPE METHOD [ARGS] | show [TEXT] | load SCENE | quit";
+            "commands: wait SECONDS | click X Z | drag X1 Z1 X2 Z2 | key NAME | press NAME | call TYPE METHOD [ARGS] | show [TEXT] | where [TAG] | load SCENE | quit";
 
         public static int Main(string[] args)
         {
@@ -82,6 +82,9 @@ namespace Player
                         break;
                     case "show":
                         Show(words.Length > 1 ? string.Join(" ", words.Skip(1)) : string.Empty);
+                        break;
+                    case "where":
+                        Where(words.Length > 1 ? words[1] : string.Empty);
                         break;
                     case "load":
                         EngineLoop.LoadScene(words[1]);
@@ -257,6 +260,24 @@ namespace Player
                     || text.text.IndexOf(filter, StringComparison.OrdinalIgnoreCase) >= 0)
                 {
                     Console.WriteLine("  " + name + ": " + text.text.Replace("\n", " | "));
+                }
+            }
+        }
+
+        /// <summary>
+        /// Where the things a click acts on and that have no fixed place stand, and the guards and
+        /// stage crew sent to them: the x and z that click takes of each active object with one of
+        /// those tags, those holding the filter.
+        /// </summary>
+        public static void Where(string filter)
+        {
+            string[] tags = { "PersonNPC", "MoneyWhoop", "NPCProblem", "StageRepair", "NPC_Police", "NPC_Maintainence" };
+            foreach (GameObject go in EngineLoop.SceneObjects(true))
+            {
+                if (tags.Contains(go.tag) && go.tag.IndexOf(filter, StringComparison.OrdinalIgnoreCase) >= 0)
+                {
+                    Vector3 position = go.transform.position;
+                    Console.WriteLine("  " + go.tag + " " + position.x.ToString("0.#") + " " + position.z.ToString("0.#"));
                 }
             }
         }

@@ -136,13 +136,10 @@ public class EmployeeManager : MonoBehaviour
         // read below, so that total sees the reduced cash.
         mPlayerManager.UpdateMoney((int)(fee + fee2 + fee3), false);
 
-        // Cash left after the day's costs, minus wages and the three marketing values again, since
-        // wages were already taken out just above. With 2 of each staff type and zero marketing,
-        // cash 5000 drops to 4400 and this shows 3800.
-        int totalMade = PlayerManager.mCurrentCash -
-                        ((int)(fee + fee2 + fee3 + Mathf.RoundToInt(MarketingManager.streetVal) +
-                               Mathf.RoundToInt(MarketingManager.socialVal) +
-                               Mathf.RoundToInt(MarketingManager.teleVal)));
+        // Cash left after the day's costs: the wages were taken out just above and the marketing
+        // at day end, before the log opened. With 2 of each staff type, cash 5000 drops to 4400
+        // and this shows 4400.
+        int totalMade = PlayerManager.mCurrentCash;
         moneyMadeText.text = "Money Total: $" + totalMade.ToString();
 
         portoText.text = "Portos Used: " + ReportsManager.portosUsed.ToString();
@@ -234,11 +231,13 @@ public class EmployeeManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Refreshes the counts and the $100-per-head daily cost, then clamps and saves. So every
-    /// change to a count is written to PlayerPrefs.
+    /// Clamps and saves the counts, then shows them with the $100-per-head daily cost. So every
+    /// change to a count is written to PlayerPrefs, and no count shows below zero.
     /// </summary>
     public void UpdateEmployeePricing()
     {
+        FinishEmployeeAdditions();
+
         empValueText_BevGirl.text = employeeBevGirlAmt.ToString();
         empValueText_Janitor.text = employeeJanitorAmt.ToString();
         empValueText_Security.text = employeeSecurityAmt.ToString();
@@ -250,8 +249,6 @@ public class EmployeeManager : MonoBehaviour
         debugEmpBevGirl = employeeBevGirlAmt;
         debugEmpJanitor = employeeJanitorAmt;
         debugEmpSecurity = employeeSecurityAmt;
-
-        FinishEmployeeAdditions();
     }
 
     /// <summary>

@@ -760,7 +760,7 @@ public class FestivalManager : MonoBehaviour
 
         festStartButton.interactable = false;
         tileManager.editMoveBtn.interactable = false;
-        RotateBtn.interactable = true;
+        RotateBtn.interactable = !settingParkingLot;
         sellBtn.interactable = false;
         CloseBottomMenu();
 
@@ -1148,10 +1148,10 @@ public class FestivalManager : MonoBehaviour
             AwardManager.GiveAward("FirstFestivalFinished");
         }
 
-        // Today's attendance is added to the cumulative total before saving.
-        // totalAttendeePopulation itself is not reset in this method, so it keeps counting across
-        // days.
-        SaveManager.cumulAttendees += totalAttendeePopulation;
+        // Today's attendance (the day's spawn count, zeroed below) is added to the cumulative total
+        // before saving. totalAttendeePopulation is not reset in this method, so it keeps counting
+        // across days.
+        SaveManager.cumulAttendees += mThisManager.totalSpawned;
         // The day's marketing spend is charged once here, at day end, as a rounded sum of the
         // three channels.
         int socialCost = Mathf.RoundToInt(MarketingManager.socialVal + MarketingManager.streetVal + MarketingManager.teleVal);
@@ -1404,9 +1404,9 @@ public class FestivalManager : MonoBehaviour
         // Random.Range with int arguments excludes the upper bound, so the wait is 5 to 14 whole
         // seconds. Each batch in line 1323 is 10 to 14 people.
         yield return new WaitForSeconds(Random.Range(5, 15));
-        // One batch can overshoot maxAttendees. Example: max 92 with 90 already spawned still adds
-        // 10 to 14, ending at 100 to 104.
-        if (totalSpawned < maxAttendees)
+        // One batch can overshoot maxAttendees or the cap of 800. Example: max 92 with 90 already
+        // spawned still adds 10 to 14, ending at 100 to 104.
+        if (totalSpawned < maxAttendees && totalSpawned < 800)
         {
             mAudSource.Play();
             int amountToSpawn = Mathf.RoundToInt(Random.Range(10, 15));
@@ -1496,13 +1496,11 @@ public class FestivalManager : MonoBehaviour
         int gE = Mathf.RoundToInt(rP * hmT);
         totalCrowd = rP;
         int rating = 1;
-        // hmT from 1500 to 2499 matches none of the branches, so the rating stays at its starting
-        // value of 1.
         if (hmT >= 2500)
         {
             rating = 5;
         }
-        else if (hmT >= 1000 && hmT < 1500)
+        else if (hmT >= 1000 && hmT < 2500)
         {
             rating = 4;
         }

@@ -444,6 +444,7 @@ public class SaveManager : MonoBehaviour {
 			AwardManager.gaveFirst1000Profit = false;
 			AwardManager.showedNeedMoreBands = false;
 			AwardManager.showedNeedTrashCans = false;
+			AwardManager.showedNeedCampground = false;
 
 			// This reads the static flag, not a saved value, since no file existed. It is false
 			// unless set earlier in this session.
@@ -506,6 +507,8 @@ public class SaveManager : MonoBehaviour {
 			// FOOD
 			saveMan.foodMan.currentFoodsBought = saveDat.currentFoodsBought;
 			saveMan.foodMan.currentAmtsSold = saveDat.currentFoodQtySold;
+			saveMan.foodMan.currentRevSold = saveDat.currentFoodRevSold;
+			saveMan.foodMan.currentAmtSpentOnFood = saveDat.currentFoodAmtsSpent;
 
 			// VENDORS
 			saveMan.foodMan.vendorsPurchased = saveDat.boughtVendors;

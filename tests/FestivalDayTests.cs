@@ -60,6 +60,7 @@ namespace Festival.Tests
                 Assert.Equal(2, FestivalManager.currentFestivalDay);
                 int earned = 150 * FestivalManager.totalAttendeePopulation + ReportsManager.concessionMoneyMade;
                 Assert.Equal(cashAtStart + earned - 10000 - 100, PlayerManager.mCurrentCash);
+                Assert.Equal("Money Total: $" + PlayerManager.mCurrentCash, Game.Find<EmployeeManager>().moneyMadeText.text);
                 JObject data = JObject.Parse(File.ReadAllText(Game.SavePath("SELLAVIAGame_PlayerSave.Save")));
                 Assert.Equal(2, (int)data["curDay"]);
                 Assert.Equal(PlayerManager.mCurrentCash, (int)data["curCash"]);
@@ -181,7 +182,7 @@ namespace Festival.Tests
         [InlineData(46302f, 200, 2)]
         [InlineData(95034f, 400, 3)]
         [InlineData(168150f, 700, 4)]
-        [InlineData(265630f, 1100, 1)]
+        [InlineData(265630f, 1100, 4)]
         [InlineData(411850f, 1700, 5)]
         public void AttendanceFollowsTheEquationAndItsRatingBand(float marketing, int attendance, int rating)
         {

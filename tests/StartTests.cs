@@ -49,12 +49,16 @@ namespace Festival.Tests
                 string save = Game.SavePath("SELLAVIAGame_PlayerSave.Save");
                 JObject data = JObject.Parse(File.ReadAllText(save));
                 data["didTutorial"] = true;
+                data["currentFoodRevSold"][1] = 30;
+                data["currentFoodAmtsSpent"][1] = 12.5f;
                 File.WriteAllText(save, data.ToString());
 
                 using (Game second = first.Restart())
                 {
                     Assert.Equal(95000 - 500, PlayerManager.mCurrentCash);
                     Assert.Equal(2, FestivalManager.currentFestivalDay);
+                    Assert.Equal(30, Game.Fest.foodMan.currentRevSold[1]);
+                    Assert.Equal(12.5f, Game.Fest.foodMan.currentAmtSpentOnFood[1]);
                     Assert.False(Game.Fest.tutObj.activeSelf);
                     PortableToilet potty = Game.Find<PortableToilet>();
                     Assert.Equal(Game.Fest.vendSpawn.position, potty.transform.parent.position);

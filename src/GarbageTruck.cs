@@ -64,10 +64,11 @@ public class GarbageTruck : MonoBehaviour
                     }
                     else
                     {
-                        // Reaching the dumpster empties it and restarts the count for the exit
-                        // leg.
+                        // Reaching the dumpster empties it and starts the exit leg at its first
+                        // point.
                         trashTarget.EmptyWaste();
                         curPt = 0;
+                        agent.SetDestination(exitPositions[0].position);
                         actionTypes = ActionType.exiting;
                         dumpingTrashPosition = false;
                     }

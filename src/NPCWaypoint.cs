@@ -77,6 +77,7 @@ public class NPCWaypoint : MonoBehaviour
 			// A random point within 15 units of the stage point spreads the crowd out instead of
 			// stacking everyone on one spot.
 			destinationPosition = Random.insideUnitSphere * 15 + point.position;
+			destinationPosition.y = point.position.y;
 			agent.SetDestination (destinationPosition);
 
 			goingThroughPoints = true;

@@ -27,9 +27,8 @@ public class ParkingLot : MonoBehaviour {
 
 	private void GetCurrentSpotsTaken() {
 		if (taken > 0) {
-			// This is taken divided by free spots, not by total spots. With 13 taken of 26 it
-			// gives 1, and at the last spot the divide by zero gives infinity.
-			curPercentFilled = taken / notTaken;
+			// Taken over all spots, taken and free: 13 taken of 26 gives 0.5.
+			curPercentFilled = taken / (taken + notTaken);
 		} else {
 			curPercentFilled = 0;
 		}

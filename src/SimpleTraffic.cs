@@ -78,9 +78,7 @@ public class SimpleTraffic : MonoBehaviour
             CuW = target.position;
             transform.LookAt(new Vector3(CuW.x, transform.position.y, CuW.z));
             transform.position = Vector3.MoveTowards(transform.position, new Vector3(target.position.x, transform.position.y, target.position.z), speed * Time.deltaTime);
-            // Uses the target's full position, height included, so a waypoint set higher or lower
-            // than the car can keep this distance at 2 or above.
-            float dist = Vector3.Distance(transform.position, CuW);
+            float dist = Vector3.Distance(transform.position, new Vector3(CuW.x, transform.position.y, CuW.z));
 
             if (parkingClose)
             {
@@ -130,9 +128,9 @@ public class SimpleTraffic : MonoBehaviour
                   
                     if (!parkingClose)
                     {
-                        // The car leaves its loop only at a waypoint within 100 units of the
+                        // The car leaves its loop only at a waypoint within 100 units of a known
                         // entrance; otherwise it keeps circling.
-                        if (parkEntranceDist <= 100f)
+                        if (parkingLotEntrancePosition != null && parkEntranceDist <= 100f)
                         {
                             target = parkingLotEntrancePosition;
                             parkingClose = true;

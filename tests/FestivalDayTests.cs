@@ -114,6 +114,57 @@ namespace Festival.Tests
             }
         }
 
+        [Fact]
+        public void AnAttendeeWaitsOnceWhereItStopsAndOneLeavingIsNotHeldByAShow()
+        {
+            using (Game game = Game.TutorialDone())
+            {
+                StageInformation stage = Game.StageWithActs();
+                PopulationEngine.NPCMotor[] people = Enumerable.Range(0, 8).Select(i => Spawn().GetComponent<PopulationEngine.NPCMotor>()).ToArray();
+                foreach (PopulationEngine.NPCMotor person in people)
+                {
+                    person.mEmotionScript.hungerRate = 0f;
+                    person.mEmotionScript.bladderRate = 0f;
+                }
+                PopulationEngine.NPCMotor walker = people[0];
+                Vector3 heading = walker.agent.destination;
+                for (int changes = 0, frame = 0; changes < 2 && frame < 2000; frame++)
+                {
+                    EngineLoop.Step();
+                    if (walker.agent.destination != heading)
+                    {
+                        changes++;
+                        heading = walker.agent.destination;
+                    }
+                }
+                game.Run(0.6f);
+                Assert.Equal(heading, walker.agent.destination);
+
+                PopulationEngine.NPCMotor leaver = people[1];
+                leaver.mEmotionScript.LeaveFestival();
+                stage.SendAttendeesToStage();
+                Assert.False(leaver.atEvent);
+                PopulationEngine.NPCMotor[] watchers = people.Skip(2).ToArray();
+                bool[] waited = new bool[watchers.Length];
+                for (int frame = 0; frame < 500; frame++)
+                {
+                    EngineLoop.Step();
+                    for (int i = 0; i < watchers.Length; i++)
+                    {
+                        waited[i] |= watchers[i].agent.isStopped;
+                    }
+                }
+                Assert.All(waited, Assert.True);
+
+                PopulationEngine.NPCMotor watching = watchers.First(w => w.atEvent);
+                watching.mEmotionScript.LeaveFestival();
+                game.Run(40);
+                Assert.False(leaver.gameObject.activeSelf);
+                Assert.False(watching.gameObject.activeSelf);
+                game.AssertNoErrors();
+            }
+        }
+
         /// <summary>
         /// Nothing stands above the attendee where it is, so a click there reaches it.
         /// </summary>

@@ -41,6 +41,13 @@ namespace Festival.Tests
                 RunUntil(game, () => dumpster.curAmt < 0.1f, 30);
                 Assert.False(dumpster.trash0.activeSelf);
                 Assert.Equal(GarbageTruck.ActionType.exiting, truck.actionTypes);
+                float nearestToFirstExit = float.MaxValue;
+                for (int frame = 0; frame < 600 && truck.transform.position != start; frame++)
+                {
+                    EngineLoop.Step();
+                    nearestToFirstExit = System.Math.Min(nearestToFirstExit, Vector3.Distance(truck.transform.position, truck.exitPositions[0].position));
+                }
+                Assert.True(nearestToFirstExit <= 10.5f);
                 RunUntil(game, () => truck.transform.position == start, 30);
                 dumpster.curAmt = 0.99f;
                 RunUntil(game, () => truck.transform.position != start, 10);

@@ -41,7 +41,27 @@ namespace Festival.Tests
                 Assert.All(cars, car => Assert.Contains(lot.spots, s => Vector3.Distance(s.position, car.transform.position) < 2f));
                 Program.Click(15, 155);
                 game.Run(0.1f);
-                Assert.Equal("Filled: 13%", Game.Fest.parkingLotInfoScript.parkingSpacesTakenText.text);
+                Assert.Equal("Filled: 12%", Game.Fest.parkingLotInfoScript.parkingSpacesTakenText.text);
+                game.AssertNoErrors();
+            }
+        }
+
+        [Fact]
+        public void ACarAtAWaypointOnTheFrameParkingIsFirstAskedStillParks()
+        {
+            using (Game game = Game.TutorialDone())
+            {
+                PlaceLot(15, 155);
+                SimpleTraffic car = Game.Find<ParkingManager>().carToPark[0];
+                while (!car.pts.Any(p => p.position.x > car.transform.position.x &&
+                                         p.position.x - car.transform.position.x <= car.speed * Time.deltaTime))
+                {
+                    EngineLoop.Step();
+                }
+                FestivalManager.StartedFestival = true;
+                FestivalManager.totalAttendeePopulation = 1;
+                game.Run(30);
+                Assert.False(car.enabled);
                 game.AssertNoErrors();
             }
         }
@@ -80,18 +100,18 @@ namespace Festival.Tests
         }
 
         [Fact]
-        public void ALotsFillIsSpotsTakenOverTheSpotsItCountsFree()
+        public void ALotsFillIsSpotsTakenOverAllItsSpots()
         {
             ParkingLot lot = new GameObject("Lot").AddComponent<ParkingLot>();
             lot.spotsTaken = new bool[26];
             lot.SetSpotTaken(3);
             Assert.True(lot.spotsTaken[3]);
-            Assert.Equal(1f / 25f, lot.curPercentFilled, 4);
+            Assert.Equal(1f / 26f, lot.curPercentFilled, 4);
             for (int spot = 4; spot < 16; spot++)
             {
                 lot.SetSpotTaken(spot);
             }
-            Assert.Equal(1f, lot.curPercentFilled);
+            Assert.Equal(0.5f, lot.curPercentFilled);
             EngineLoop.Reset();
         }
     }

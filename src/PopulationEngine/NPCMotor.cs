@@ -245,8 +245,10 @@ namespace PopulationEngine
                         {
                             if (!agent.hasPath || agent.velocity.sqrMagnitude <= 5)
                             {
-                                if (doingRandom)
+                                // didReset marks a new place, so the wait there starts once.
+                                if (doingRandom && didReset)
                                 {
+                                    didReset = false;
                                     StartCoroutine(WaitForNextPlace());
                                 }
                                 else if (entering)
@@ -270,6 +272,8 @@ namespace PopulationEngine
         public void LeaveFest(Transform leavePos)
         {
             leftFestival = true;
+            // A visitor at a show leaves it, so Update takes it out at the exit.
+            atEvent = false;
             // Stops pending waits and invokes so nothing redirects the visitor after leaving.
             StopAllCoroutines();
             CancelInvoke();
@@ -476,8 +480,8 @@ namespace PopulationEngine
         public void AlertNPCToStage(Transform pt)
         {
             // Visitors busy with a need ignore stage alerts, so they are not pulled out of a
-            // queue.
-            if (!cateringToNeeds)
+            // queue, and so do visitors on their way out.
+            if (!cateringToNeeds && !leftFestival)
             {
                 StopAllCoroutines();
                 npcWaypointScript.GoThroughPoints(pt, "Stage");

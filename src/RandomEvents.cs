@@ -57,8 +57,8 @@ public class RandomEvents : MonoBehaviour {
 			randScript.StartCoroutine (randScript.CloseEventInFive ());
 		}
 
-		// A listener is added on every alert and never removed, so after several alerts one click
-		// repairs every stage that was alerted.
+		// The button repairs the stage of the latest alert only.
+		randScript.SendMtnBtn.onClick.RemoveAllListeners ();
 		randScript.SendMtnBtn.onClick.AddListener (stageInfo.RepairStage);
 
 		randScript.alertObj.SetActive (true);

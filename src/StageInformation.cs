@@ -149,9 +149,7 @@ public class StageInformation : MonoBehaviour
                         stageRepairMarker.SetActive(true);
                         stageBreakingDown = false;
                         mStageHealth = 0f;
-                        // The check reads the first-festival flag, not a breakdown flag, so this
-                        // award is given only while that flag is false.
-                        if (!AwardManager.gaveFinishedFirstFestivalAward)
+                        if (!AwardManager.gaveFirstStageBreakdown)
                         {
                             AwardManager.GiveAward("FirstStageBreakdown");
                         }

@@ -533,14 +533,15 @@ public class TimelineCoordinator : MonoBehaviour
     }
 
     /// <summary>
-    /// Uses the last pick from ChooseATalent. With no pick, talNum is 0 and talName is empty, so
-    /// act 0 would be booked.
+    /// Uses the pick from ChooseATalent, whose highlight shows since the slot was opened. With no
+    /// pick, nothing is booked.
     /// </summary>
     public void ChooseSelectedTalent()
     {
         talScrollBox.SetActive(false);
 
-        UpdateSelectedTimeSlot(talName, talNum);
+        if (curHighlight)
+            UpdateSelectedTimeSlot(talName, talNum);
     }
 
     public GameObject talScrollBox;

@@ -48,6 +48,13 @@ namespace Festival.Tests
                 Assert.True(crew.doingMaintainence);
                 game.Run(15);
                 Assert.True(Vector3.Distance(crew.transform.position, stage.repairMainManPosition.position) < 2f);
+
+                Game.Find<EmployeeManager>().IncreaseEmployee("beveragegirl");
+                game.Run(10);
+                stage.mStageHealth = 0.05f;
+                game.Run(5);
+                Program.Press("SendMaintenanceButton");
+                Assert.Equal(1, Object.FindObjectsOfType<NPCWander>().Count(w => w.doingMaintainence));
                 game.AssertNoErrors();
             }
         }

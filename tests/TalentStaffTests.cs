@@ -42,6 +42,10 @@ namespace Festival.Tests
                 Assert.False(timeline.stage3Images[0].interactable);
                 Assert.True(FestivalManager.hasBand);
                 Assert.Equal(1f, TimelineCoordinator.Global_BandMultiplier);
+
+                timeline.SelectTilelineTile(timeline.stage3Images[1].GetComponent<CurrentEventTime>());
+                Program.Press("SetTalentButton");
+                Assert.False(timeline.stage3TimeUsed[1]);
                 JObject data = JObject.Parse(File.ReadAllText(Game.SavePath("SELLAVIAGame_PlayerSave.Save")));
                 Assert.True((bool)data["talentsBought"][0]);
                 game.AssertNoErrors();

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.IO;
+using System.Globalization;
 
 /// <summary>
 /// A simple JSON-lite data format. Used primarily to create replayable tutorials. Can be used similarly to JSON, but much more
@@ -115,9 +116,11 @@ class DMON {
         if (char.IsNumber(val[0]) || (val[0] == '-' && char.IsNumber(val[1]))) {
             // float if there is a period
             if (val.Contains('.')) {
-                // float.Parse uses the current culture, so a comma-decimal locale reads '1.2'
-                // differently.
-                ret = float.Parse(val);
+                // The period is the decimal point whatever the machine's culture.
+                ret = float.Parse(val, CultureInfo.InvariantCulture);
+            }
+            else if (val[0] == '-') {
+                ret = int.Parse(val, CultureInfo.InvariantCulture);
             }
             else {
                 // uint if number is too big to be an int
@@ -212,7 +215,9 @@ class DMON {
                 
                 DMONTable<object> newTable;
                 if (lastWasValue) {
-                    newTable = (DMONTable<object>)tableStack[tableStack.Count-1].ExtractValue();
+                    // The block continues the table or include just stored under its name.
+                    newTable = (tableStack.Count > 0 ? tableStack[tableStack.Count - 1] : DMONTable)[name];
+                    newTable.name = name;
                 }
                 else {
                     DMONTable<object> TempDMONTable = new DMONTable<object>();

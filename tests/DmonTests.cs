@@ -20,7 +20,10 @@ namespace Festival.Tests
         [Fact]
         public void ParsesTablesValuesArraysStackedTablesAndIncludes()
         {
-            CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+            CultureInfo commaDecimals = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+            commaDecimals.NumberFormat.NumberDecimalSeparator = ",";
+            commaDecimals.NumberFormat.NumberGroupSeparator = ".";
+            CultureInfo.CurrentCulture = commaDecimals;
             string folder = Directory.CreateTempSubdirectory("dmon").FullName;
             File.WriteAllText(Path.Combine(folder, "part.dmon"), "inner = 5\n");
             DMON.includePaths = new[] { Path.Combine(folder, "missing"), folder };
@@ -29,6 +32,7 @@ namespace Festival.Tests
                 "title = \"Festival\"",
                 "letter = 'xy'",
                 "count = 42",
+                "neg = -7",
                 "big = 3000000000",
                 "ratio = 1.5",
                 "flag = TRUE",
@@ -37,13 +41,17 @@ namespace Festival.Tests
                 "    idle = (anim : \"idle_peek\", time : 1.2)",
                 "    *repeat = 10",
                 "}",
-                "extra = include part.dmon");
+                "extra = include part.dmon",
+                "extra {",
+                "    more = 2",
+                "}");
 
             DMONTable<object> table = new DMON().Parse(text);
 
             Assert.Equal("Festival", table["title"].ExtractValue());
             Assert.Equal('x', table["letter"].ExtractValue());
             Assert.Equal(42, table["count"].ExtractValue());
+            Assert.Equal(-7, table["neg"].ExtractValue());
             Assert.Equal(3000000000UL, table["big"].ExtractValue());
             Assert.Equal(1.5f, table["ratio"].ExtractValue());
             Assert.Equal(true, table["flag"].ExtractValue());
@@ -53,7 +61,8 @@ namespace Festival.Tests
             Assert.Equal("idle_peek", group["idle"]["anim"].ExtractValue());
             Assert.Equal(1.2f, group["idle"]["time"].ExtractValue());
             Assert.Equal(5, table["extra"]["inner"].ExtractValue());
-            Assert.Equal(9, table.Count);
+            Assert.Equal(2, table["extra"]["more"].ExtractValue());
+            Assert.Equal(10, table.Count);
             Directory.Delete(folder, true);
         }
 

@@ -1025,8 +1025,8 @@ public class FestivalManager : MonoBehaviour
                                 tileATMObject.transform.position = new Vector3(hit.collider.transform.position.x - 20,
                                     31, hit.collider.transform.position.z + 20);
 
-                                ATM_machine portoInfo = hit.collider.GetComponent<ATM_machine>();
-                                tileATMInfoScript.SetATMInfoShow(portoInfo);
+                                ATM_machine atmInfo = hit.collider.GetComponent<ATM_machine>();
+                                tileATMInfoScript.SetATMInfoShow(atmInfo);
                                 tileATMObject.SetActive(true);
 
                                 if (!StartedFestival && !isInGameTutorial && !waitedFestivalDay)
@@ -1402,14 +1402,14 @@ public class FestivalManager : MonoBehaviour
     IEnumerator RandomSpawnTime()
     {
         // Random.Range with int arguments excludes the upper bound, so the wait is 5 to 14 whole
-        // seconds. Each batch in line 1323 is 10 to 14 people.
+        // seconds. Each batch below is 10 to 14 people.
         yield return new WaitForSeconds(Random.Range(5, 15));
         // One batch can overshoot maxAttendees or the cap of 800. Example: max 92 with 90 already
         // spawned still adds 10 to 14, ending at 100 to 104.
         if (totalSpawned < maxAttendees && totalSpawned < 800)
         {
             mAudSource.Play();
-            int amountToSpawn = Mathf.RoundToInt(Random.Range(10, 15));
+            int amountToSpawn = Random.Range(10, 15);
             totalAttendeePopulation += amountToSpawn;
             popGenerator.totalToSpawn = amountToSpawn;
             popGenerator.ManualGeneration();
@@ -1488,31 +1488,29 @@ public class FestivalManager : MonoBehaviour
             mThisManager.maxAttendees = Mathf.RoundToInt(attendanceEquationTimesHundred);
         }
 
-        int atA = Mathf.RoundToInt(attendanceEquationTimesHundred);
-        // Example: atA = 92 gives hmT = round(143.52) = 144, which falls in rating 1.
-        int hmT = Mathf.RoundToInt((atA * 1.56f));
-        int rP = Mathf.RoundToInt(atA);
-        // gE is computed but not read anywhere after this line.
-        int gE = Mathf.RoundToInt(rP * hmT);
-        totalCrowd = rP;
+        int attendance = Mathf.RoundToInt(attendanceEquationTimesHundred);
+        // Example: attendance = 92 gives ratingScore = round(143.52) = 144, which falls in
+        // rating 1.
+        int ratingScore = Mathf.RoundToInt(attendance * 1.56f);
+        totalCrowd = attendance;
         int rating = 1;
-        if (hmT >= 2500)
+        if (ratingScore >= 2500)
         {
             rating = 5;
         }
-        else if (hmT >= 1000 && hmT < 2500)
+        else if (ratingScore >= 1000 && ratingScore < 2500)
         {
             rating = 4;
         }
-        else if (hmT >= 500 && hmT < 1000)
+        else if (ratingScore >= 500 && ratingScore < 1000)
         {
             rating = 3;
         }
-        else if (hmT >= 250 && hmT < 500)
+        else if (ratingScore >= 250 && ratingScore < 500)
         {
             rating = 2;
         }
-        else if (hmT < 250)
+        else if (ratingScore < 250)
         {
             rating = 1;
         }
@@ -1522,7 +1520,7 @@ public class FestivalManager : MonoBehaviour
         // Later batches are spawned by RandomSpawnTime.
         if (mThisManager.maxAttendees > 0)
         {
-            int amountToSpawn = Mathf.RoundToInt(Random.Range(5, 10));
+            int amountToSpawn = Random.Range(5, 10);
             mThisManager.totalSpawned += amountToSpawn;
             totalAttendeePopulation += amountToSpawn;
             mThisManager.popGenerator.totalToSpawn = mThisManager.totalSpawned;

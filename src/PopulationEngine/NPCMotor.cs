@@ -143,7 +143,7 @@ namespace PopulationEngine
             mGateWaypoint = mManager.gateEntrancePoints;
             // The integer Random.Range excludes its upper bound, so this picks 0 to Length-1. An
             // empty gate array throws.
-            int randomGate = Mathf.RoundToInt(Random.Range(0, mGateWaypoint.Length));
+            int randomGate = Random.Range(0, mGateWaypoint.Length);
 
             currentPlace = mGateWaypoint[randomGate].name;
             agent.SetDestination(mGateWaypoint[randomGate].transform.position);
@@ -390,7 +390,7 @@ namespace PopulationEngine
                 }
                 else
                 {
-                    mEmotionScript.cashAmount = mEmotionScript.cashAmount -= curFoodCost;
+                    mEmotionScript.cashAmount -= curFoodCost;
                     mEmotionScript.ResetHunger();
                     curVendProps.SetPurchase(curFoodCost);
                     // Static totals, so takings from every visitor accumulate in one report.
@@ -410,7 +410,7 @@ namespace PopulationEngine
                 }
                 else
                 {
-                    mEmotionScript.cashAmount = mEmotionScript.cashAmount -= curFoodCost;
+                    mEmotionScript.cashAmount -= curFoodCost;
                     mEmotionScript.ResetHunger();
                     curVendProps.SetPurchase(curFoodCost);
                     ReportsManager.concessionMoneyMade += curFoodCost;
@@ -429,7 +429,7 @@ namespace PopulationEngine
                 }
                 else
                 {
-                    mEmotionScript.cashAmount = mEmotionScript.cashAmount -= curFoodCost;
+                    mEmotionScript.cashAmount -= curFoodCost;
                     mEmotionScript.ResetHunger();
                     curVendProps.SetPurchase(curFoodCost);
                     ReportsManager.concessionMoneyMade += curFoodCost;
@@ -467,7 +467,7 @@ namespace PopulationEngine
             agent.isStopped = true;
             yield return new WaitForSeconds(2);
             // The integer Random.Range gives 25 to 59, added to cash.
-            mEmotionScript.cashAmount = mEmotionScript.cashAmount += Mathf.RoundToInt(Random.Range(25, 60));
+            mEmotionScript.cashAmount += Random.Range(25, 60);
             mEmotionScript.ResetATM();
             npcWaypointScript.RemoveFirstATMSpot();
             npcWaypointScript.SetATMExit();

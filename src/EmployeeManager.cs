@@ -124,17 +124,17 @@ public class EmployeeManager : MonoBehaviour
     void DoMyLog()
     {
         // Each staff member costs 100 a day, so 3 janitors give $300.
-        int fee = Mathf.RoundToInt((employeeBevGirlAmt * 100));
-        int fee2 = Mathf.RoundToInt(employeeJanitorAmt * 100);
-        int fee3 = Mathf.RoundToInt(employeeSecurityAmt * 100);
+        int bevGirlFee = employeeBevGirlAmt * 100;
+        int janitorFee = employeeJanitorAmt * 100;
+        int securityFee = employeeSecurityAmt * 100;
 
-        mJanitorText.text = "Janitors:      $" + fee2.ToString();
-        mBevGirlText.text = "Stage Crew:      $" + fee.ToString();
-        mSecurityText.text = "Security:      $" + fee3.ToString();
-        totalCostText.text = "Total Costs: $" + (fee + fee2 + fee3).ToString();
+        mJanitorText.text = "Janitors:      $" + janitorFee.ToString();
+        mBevGirlText.text = "Stage Crew:      $" + bevGirlFee.ToString();
+        mSecurityText.text = "Security:      $" + securityFee.ToString();
+        totalCostText.text = "Total Costs: $" + (bevGirlFee + janitorFee + securityFee).ToString();
         // Takes the day's total wage from the player's cash. It runs before the money total is
         // read below, so that total sees the reduced cash.
-        mPlayerManager.UpdateMoney((int)(fee + fee2 + fee3), false);
+        mPlayerManager.UpdateMoney(bevGirlFee + janitorFee + securityFee, false);
 
         // Cash left after the day's costs: the wages were taken out just above and the marketing
         // at day end, before the log opened. With 2 of each staff type, cash 5000 drops to 4400

@@ -75,7 +75,7 @@ public class SaveManager : MonoBehaviour {
 		
 			// A second instance removes itself and returns, so saveMan keeps pointing at the first
 			// one.
-			Destroy (base.gameObject);
+			Destroy (gameObject);
 			return;
 		
 		}
@@ -615,7 +615,7 @@ public class SaveManager : MonoBehaviour {
 					// and StageInformation.
 					GameObject objPrefab = Instantiate (saveMan.propPrefabs [j],
 						saveMan.tilePropScripts [i].properties.currentObjectPosition,
-					saveMan.tilePropScripts [i].properties.currentObjectOrientation) as GameObject;
+					saveMan.tilePropScripts [i].properties.currentObjectOrientation);
 					
 
 					PlacingObject pScript = objPrefab.GetComponent<PlacingObject> ();

@@ -348,7 +348,6 @@ public class TimelineCoordinator : MonoBehaviour
     {
         int curStage = currentSelectedTimeSlot.currentStageNumber;
         int curTime = currentSelectedTimeSlot.currentTimeNumber;
-        int curTimeHour = currentSelectedTimeSlot.currentTimeHourNumber;
 
         if (!scheduledTalents[num])
         {

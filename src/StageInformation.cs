@@ -408,7 +408,7 @@ public class StageInformation : MonoBehaviour
     /// </summary>
     void CompareCurrentEvent()
     {
-        if (eventTimeStrings[(nextEvtNum)] == string.Empty)
+        if (eventTimeStrings[nextEvtNum] == string.Empty)
         {
             isNextBandSame = false;
         }

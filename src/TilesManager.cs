@@ -250,17 +250,17 @@ public class TilesManager : MonoBehaviour {
                 vend.Add(vendors[i].GetComponent<VendorProperties>());
             }
 
-            bool test = false;
+            bool copyStillPlaced = false;
 
             foreach (VendorProperties v in vend)
             {
                 if (v.vendorNumber == venderNum)
                 {
-                    test = true;
+                    copyStillPlaced = true;
                 }
             }
 
-            if (!test)
+            if (!copyStillPlaced)
             {
                 foodMan.vendorsPurchased[venderNum] = false;
             }

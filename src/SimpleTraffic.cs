@@ -7,7 +7,7 @@ using UnityEngine.AI;
 /// </summary>
 public class SimpleTraffic : MonoBehaviour
 {
-    Vector3 CuW;
+    Vector3 targetPos;
     public Transform[] pts;
     public float speed = 50f;
     /// <summary>
@@ -75,10 +75,10 @@ public class SimpleTraffic : MonoBehaviour
                 target = pts[curPt];
             }
 
-            CuW = target.position;
-            transform.LookAt(new Vector3(CuW.x, transform.position.y, CuW.z));
+            targetPos = target.position;
+            transform.LookAt(new Vector3(targetPos.x, transform.position.y, targetPos.z));
             transform.position = Vector3.MoveTowards(transform.position, new Vector3(target.position.x, transform.position.y, target.position.z), speed * Time.deltaTime);
-            float dist = Vector3.Distance(transform.position, new Vector3(CuW.x, transform.position.y, CuW.z));
+            float dist = Vector3.Distance(transform.position, new Vector3(targetPos.x, transform.position.y, targetPos.z));
 
             if (parkingClose)
             {
@@ -107,13 +107,13 @@ public class SimpleTraffic : MonoBehaviour
 
                     // Vector3.Angle returns 0 to 180, so the checks against 270 never change the
                     // outcome.
-                    float _forward = Vector3.Angle(transform.forward, _direction);
+                    float headingAngle = Vector3.Angle(transform.forward, _direction);
 
-                    if((Mathf.Abs(_forward) > 90f && Mathf.Abs(_forward) < 270f))
+                    if((Mathf.Abs(headingAngle) > 90f && Mathf.Abs(headingAngle) < 270f))
                     {
                         parkingLocationInFront = true;
                     }
-                    else if((Mathf.Abs(_forward) < 90f || Mathf.Abs(_forward) > 270f))
+                    else if((Mathf.Abs(headingAngle) < 90f || Mathf.Abs(headingAngle) > 270f))
                     {
                         parkingLocationInFront = false;
                     }

@@ -134,9 +134,9 @@ public class GameTutorial : MonoBehaviour
             {
                 im.color = Color.grey;
             }
-            foreach (Text im in talentTexts)
+            foreach (Text txt in talentTexts)
             {
-                im.color = Color.grey;
+                txt.color = Color.grey;
             }
             talentButtons[0].interactable = true;
             talentImages[0].color = Color.white;
@@ -458,9 +458,9 @@ public class GameTutorial : MonoBehaviour
 
             miscItems[5].onClick.AddListener(SelectNextStage);
             ConstructTabs[0].GetComponent<Image>().color = Color.white;
-            foreach (Button act in concessionItems)
+            foreach (Button but in concessionItems)
             {
-                act.interactable = false;
+                but.interactable = false;
             }
             startFestBtn.interactable = false;
         }
@@ -478,9 +478,9 @@ public class GameTutorial : MonoBehaviour
 
             miscItems[6].onClick.AddListener(SelectNextStage);
             ConstructTabs[0].GetComponent<Image>().color = Color.white;
-            foreach (Button act in concessionItems)
+            foreach (Button but in concessionItems)
             {
-                act.interactable = false;
+                but.interactable = false;
             }
             startFestBtn.interactable = false;
         }
@@ -548,8 +548,7 @@ public class GameTutorial : MonoBehaviour
             // behind would keep calling SelectNextStage after the tutorial ends.
             FestivalManager.isInGameTutorial = false;
 
-            // Despite its name, this enables every talent button.
-            EnableAllTalentExceptTwo();
+            EnableAllTalent();
             MobileRTSCam.TurnRotateFunctions(true);
             selectBtnCancel.interactable = true;
             startFestBtn.interactable = true;
@@ -617,9 +616,9 @@ public class GameTutorial : MonoBehaviour
         {
             im.color = Color.grey;
         }
-        foreach (Text im in talentTexts)
+        foreach (Text txt in talentTexts)
         {
-            im.color = Color.grey;
+            txt.color = Color.grey;
         }
         talentButtons[btnToEnable].interactable = true;
         talentImages[btnToEnable].color = Color.white;
@@ -636,13 +635,13 @@ public class GameTutorial : MonoBehaviour
         {
             im.color = Color.grey;
         }
-        foreach (Text im in talentTexts)
+        foreach (Text txt in talentTexts)
         {
-            im.color = Color.grey;
+            txt.color = Color.grey;
         }
 
     }
-    public void EnableAllTalentExceptTwo()
+    public void EnableAllTalent()
     {
         foreach (Button but in talentButtons)
         {
@@ -652,9 +651,9 @@ public class GameTutorial : MonoBehaviour
         {
             im.color = Color.white;
         }
-        foreach (Text im in talentTexts)
+        foreach (Text txt in talentTexts)
         {
-            im.color = Color.white;
+            txt.color = Color.white;
         }
 
         talentButtons[0].interactable = true;
@@ -705,29 +704,29 @@ public class GameTutorial : MonoBehaviour
         }
         ConstructTabs[itemEnable].interactable = true;
     }
-    public void DisableBottomTexts(int txt)
+    public void DisableBottomTexts(int txtToEnable)
     {
-        foreach (Text but in bottomBtnTexts)
+        foreach (Text txt in bottomBtnTexts)
         {
-            but.color = tabOffCol;
+            txt.color = tabOffCol;
         }
-        bottomBtnTexts[txt].color = tabOnCol;
+        bottomBtnTexts[txtToEnable].color = tabOnCol;
 
     }
     public void DisableTutArrows(int itemEnable)
     {
-        foreach (GameObject but in Arrows)
+        foreach (GameObject arrow in Arrows)
         {
-            but.SetActive(false);
+            arrow.SetActive(false);
         }
 
         Arrows[itemEnable].SetActive(true);
     }
     public void DisableAllTutArrows()
     {
-        foreach (GameObject but in Arrows)
+        foreach (GameObject arrow in Arrows)
         {
-            but.SetActive(false);
+            arrow.SetActive(false);
         }
 
     }

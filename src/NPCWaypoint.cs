@@ -245,9 +245,7 @@ public class NPCWaypoint : MonoBehaviour
                     if (dist <= 2f)
                     {
 						if (curVendProp.canGotoVendor) {
-							bool checkLineSps = CheckFoodLineSpots ();
-
-							if (checkLineSps) {
+							if (CheckFoodLineSpots ()) {
 								// Takes the lowest free index, which can be ahead of visitors
 								// already waiting if a front spot has opened.
 								for (int i = 0; i < curVendProp.lineSpotsUsed.Length; i++) {
@@ -319,9 +317,7 @@ public class NPCWaypoint : MonoBehaviour
 			else if (curAction == actionType.toilet) {
 					if (curToiletAction == toiletAction.GoingToLineStart) {
 						if (dist <= 2f) {
-							bool checkLineSps = CheckPortoLineSpots ();
-
-							if (checkLineSps) {
+							if (CheckPortoLineSpots ()) {
 								for (int i = 0; i < curPortoProp.lineSpotsUsed.Length; i++) {
 									if (curPortoProp.lineSpotsUsed [i] == false) {
 										agent.SetDestination (curPortoProp.lineSpots [i].position);
@@ -380,9 +376,7 @@ public class NPCWaypoint : MonoBehaviour
                 {
                     if (dist <= 2f)
                     {
-						bool checkLineSps = CheckATMLineSpots ();
-
-						if (checkLineSps) {
+						if (CheckATMLineSpots ()) {
 							for (int i = 0; i < curATMProp.lineSpotsUsed.Length; i++) {
 								if (curATMProp.lineSpotsUsed [i] == false) {
 									agent.SetDestination (curATMProp.lineSpots [i].position);
@@ -524,11 +518,9 @@ public class NPCWaypoint : MonoBehaviour
 
 		curAction = actionType.random;
 
-		bool alertNpcs = CheckIfDoingEvent ();
-
 		// While the stage is breaking down, idle visitors are sent to that stage's areas instead
 		// of a random place.
-		if (alertNpcs) {
+		if (CheckIfDoingEvent ()) {
 			npcMotorScript.AlertNPCToStage (festMan.stageInfo_Pendulum.AreasToGoTo);
 		} else {
 			npcMotorScript.SetRandomPlace ();

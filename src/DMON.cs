@@ -155,7 +155,7 @@ class DMON {
             // Only true or false, in any case, becomes a bool. Other words starting with t or f
             // return null.
             if (val.ToLower() == "true" || val.ToLower() == "false") {
-                ret = bool.Parse(val); ;
+                ret = bool.Parse(val);
             }
         }
         return ret;
@@ -167,7 +167,7 @@ class DMON {
     /// <param name="parseMe">The string to parse.</param>
     /// <returns>Table of data from string.</returns>
     public DMONTable<object> Parse(string parseMe) {
-        DMONTable<object> DMONTable = new DMONTable<object>();
+        DMONTable<object> rootTable = new DMONTable<object>();
         List<DMONTable<object>> tableStack = new List<DMONTable<object>>();
         bool lastWasValue = false;
         int unknownKeys = 0;
@@ -187,7 +187,7 @@ class DMON {
                         tableStack.RemoveAt(tableStack.Count - 1);
                     }
                     else {
-                        DMONTable[tableStack[0].name] = tableStack[0];
+                        rootTable[tableStack[0].name] = tableStack[0];
                         tableStack.RemoveAt(0);
                     }
                 }
@@ -216,13 +216,12 @@ class DMON {
                 DMONTable<object> newTable;
                 if (lastWasValue) {
                     // The block continues the table or include just stored under its name.
-                    newTable = (tableStack.Count > 0 ? tableStack[tableStack.Count - 1] : DMONTable)[name];
+                    newTable = (tableStack.Count > 0 ? tableStack[tableStack.Count - 1] : rootTable)[name];
                     newTable.name = name;
                 }
                 else {
-                    DMONTable<object> TempDMONTable = new DMONTable<object>();
-                    TempDMONTable.name = name;
-                    newTable = TempDMONTable;
+                    newTable = new DMONTable<object>();
+                    newTable.name = name;
                 }
                 tableStack.Add(newTable);
                 lastWasValue = false;
@@ -237,12 +236,12 @@ class DMON {
                 lastWasValue = lastParsedIsStackable;
 
                 // If in a table, set var in table
-                // If not in a table, set var in DMONTable
+                // If not in a table, set var in the root table
                 if (!isVar) {
                     if (tableStack.Count > 0)
                         tableStack[tableStack.Count - 1][splt[0]] = val;
                     else
-                        DMONTable[splt[0]] = val;
+                        rootTable[splt[0]] = val;
                 }
                 else {
                     vars[splt[0].Remove(0, 1)] = val;
@@ -250,7 +249,7 @@ class DMON {
             }
         }
 
-        return DMONTable;
+        return rootTable;
     }
 }
 
@@ -340,7 +339,7 @@ public class DMONTable<T> where T : class {
         if (isValue) {
             return value;
         }
-        return (T)(object)null;
+        return null;
     }
 
     /// <summary>

@@ -8,7 +8,7 @@ using Xunit;
 namespace Festival.Tests
 {
     /// <summary>
-    /// J3 build, J5 stages, J6 move and sell, J7 vendor prices, J8 tickets, and the rules they rest on.
+    /// Building, stages, moving and selling, vendor prices, tickets, and the rules they rest on.
     /// New props appear on tile (10, 8), at (105, 85).
     /// </summary>
     public class BuildingTests

@@ -5,7 +5,7 @@ using Xunit;
 namespace Festival.Tests
 {
     /// <summary>
-    /// J23: DMON text parsed into tables, and tables to and from objects.
+    /// DMON text parsed into tables, and tables to and from objects.
     /// </summary>
     public class DmonTests
     {

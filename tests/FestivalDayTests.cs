@@ -8,8 +8,8 @@ using Xunit;
 namespace Festival.Tests
 {
     /// <summary>
-    /// J12 a festival day, J13 attendees, J16 awards and reports, J17 money whoops, and the rules
-    /// they rest on. Hours are three seconds long here (a scene value), so a day passes quickly.
+    /// A festival day, attendees, awards and reports, money whoops, and the rules they rest on.
+    /// Hours are three seconds long here (a scene value), so a day passes quickly.
     /// </summary>
     public class FestivalDayTests
     {

@@ -6,8 +6,8 @@ using Xunit;
 namespace Festival.Tests
 {
     /// <summary>
-    /// J18 dumpsters and the garbage truck, J19 weather, night camp, rides and fireworks, and the
-    /// rules they rest on.
+    /// Dumpsters and the garbage truck, weather, night camp, rides and fireworks, and the rules they
+    /// rest on.
     /// </summary>
     public class GroundsTests
     {

@@ -6,7 +6,7 @@ using Xunit;
 namespace Festival.Tests
 {
     /// <summary>
-    /// J4 parking and traffic. A new lot appears at (65, 135); the street runs along z = 170 and the
+    /// Parking and traffic. A new lot appears at (65, 135); the street runs along z = 170 and the
     /// parking zone beside its entrance covers the top row from x = 5 to 45.
     /// </summary>
     public class ParkingTests

@@ -6,7 +6,7 @@ using Xunit;
 namespace Festival.Tests
 {
     /// <summary>
-    /// J14 stage wear and repair, J15 random events, and the rules they rest on.
+    /// Stage wear and repair, random events, and the rules they rest on.
     /// </summary>
     public class StageEventsTests
     {

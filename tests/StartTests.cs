@@ -7,7 +7,7 @@ using Xunit;
 namespace Festival.Tests
 {
     /// <summary>
-    /// J1 start routing, J2 new and saved game, J22 reset.
+    /// Start routing, new and saved games, reset.
     /// </summary>
     public class StartTests
     {

@@ -7,7 +7,7 @@ using Xunit;
 namespace Festival.Tests
 {
     /// <summary>
-    /// J9 talent, J10 staff, J11 marketing, and the rules they rest on.
+    /// Talent, staff, marketing, and the rules they rest on.
     /// </summary>
     public class TalentStaffTests
     {

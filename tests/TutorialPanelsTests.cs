@@ -9,7 +9,7 @@ using Xunit;
 namespace Festival.Tests
 {
     /// <summary>
-    /// J20 the tutorial, J21 the panels, and the rules they rest on.
+    /// The tutorial, the panels, and the rules they rest on.
     /// </summary>
     public class TutorialPanelsTests
     {

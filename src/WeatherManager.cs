@@ -90,10 +90,10 @@ public class WeatherManager : MonoBehaviour
 
         if (!allMudShowing)
         {
-            int values = Random.Range(0, mudOverlayObjects.Length);
-            if (mudOverlayObjects[values].activeSelf == false)
+            int randMud = Random.Range(0, mudOverlayObjects.Length);
+            if (mudOverlayObjects[randMud].activeSelf == false)
             {
-                mudOverlayObjects[values].SetActive(true);
+                mudOverlayObjects[randMud].SetActive(true);
                 Invoke("ShowMud", timeRandMud);
             }
             else
@@ -126,10 +126,10 @@ public class WeatherManager : MonoBehaviour
         if (!allMudHiding)
         {
             
-            int values = Random.Range(0, mudOverlayObjects.Length);
-            if (mudOverlayObjects[values].activeSelf == true)
+            int randMud = Random.Range(0, mudOverlayObjects.Length);
+            if (mudOverlayObjects[randMud].activeSelf == true)
             {
-                mudOverlayObjects[values].SetActive(false);
+                mudOverlayObjects[randMud].SetActive(false);
                 Invoke("HideMud", timeRandMud);
             }
             else

@@ -139,8 +139,7 @@ public class EmployeeManager : MonoBehaviour
         // Cash left after the day's costs: the wages were taken out just above and the marketing
         // at day end, before the log opened. With 2 of each staff type, cash 5000 drops to 4400
         // and this shows 4400.
-        int totalMade = PlayerManager.mCurrentCash;
-        moneyMadeText.text = "Money Total: $" + totalMade.ToString();
+        moneyMadeText.text = "Money Total: $" + PlayerManager.mCurrentCash.ToString();
 
         portoText.text = "Portos Used: " + ReportsManager.portosUsed.ToString();
         atmText.text = "ATMs Used: " + ReportsManager.atmsUsed.ToString();

@@ -15,8 +15,8 @@ public class ParkingManager : MonoBehaviour {
     {
         if (amountofparkinglots == 0) {
             // The first lot found supplies the entrance points; later lots do not change them.
-            entrancePoint = FindObjectOfType<ParkingLot>().GetComponent<ParkingLot>().lotEntrance;
-            entrancePoint2 = FindObjectOfType<ParkingLot>().GetComponent<ParkingLot>().lotEntrance2;
+            entrancePoint = FindObjectOfType<ParkingLot>().lotEntrance;
+            entrancePoint2 = FindObjectOfType<ParkingLot>().lotEntrance2;
         }
         amountofparkinglots++;
 
